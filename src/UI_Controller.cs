@@ -150,6 +150,11 @@ public class UI_Controller : MonoBehaviour {
 		_playText.Commit();
 	}
 	
+	public void quit_game()
+	{
+		Application.Quit();
+	}
+	
 	private void reload_replay(){
 		
 		_pm.retry();
