@@ -114,8 +114,7 @@ public class JobTests : Game {
 	public void obstacles_move_lose_a_spike_arrive_and_spin()
 	{
 		start();
-		play();
-		hold_bird(-100f, 0f);
+		step();
 		PipeMover mover = s.pipes[0].GetComponent<PipeMover>();
 		mover.init();
 		float y = s.pipes[0].transform.position.y;
@@ -123,18 +122,24 @@ public class JobTests : Game {
 		Assert.NotEqual(y, s.pipes[0].transform.position.y);
 		Assert.InRange(s.pipes[0].transform.position.y, -2.5f, 2.5f);
 
+		// Each way is taken within a few spawns.
 		PipeMover single = s.pipes[2].GetComponent<PipeMover>();
-		single.init();
-		s.pipes[2].GetComponent<PipeMoverSingle>().init();
-		Assert.NotEqual(single.topSpikeActive, single.bottomSpikeActive);
-		Transform gone = single.topSpikeActive ? single.transform.Find("spike bottom") : single.transform.Find("spike top");
-		Assert.Equal(302f, Math.Abs(gone.localPosition.y), 3);
-
 		Transform pieces = s.pipes[3].transform.Find("pieces");
-		s.pipes[3].GetComponent<StoneMan>().init();
-		Assert.Equal(20f, Math.Abs(pieces.localPosition.y));
-		s.wait(2f);
-		Assert.InRange(Math.Abs(pieces.localPosition.y), 1f, 6.5f);
+		for (int i = 0; i < 10; i++) {
+			single.init();
+			s.pipes[2].GetComponent<PipeMoverSingle>().init();
+			Assert.NotEqual(single.topSpikeActive, single.bottomSpikeActive);
+			Transform gone = single.transform.Find(single.topSpikeActive ? "spike bottom" : "spike top");
+			Assert.Equal(302f, Math.Abs(gone.localPosition.y), 3);
+
+			s.pipes[3].GetComponent<StoneMan>().init();
+			Assert.Equal(20f, Math.Abs(pieces.localPosition.y));
+			s.wait(2.4f);
+			Assert.InRange(Math.Abs(pieces.localPosition.y), 1f, 6.5f);
+			if (pieces.localPosition.y == -1f) {
+				Assert.Equal(-1f, find<Transform>("diamond").localPosition.y);
+			}
+		}
 
 		Assert.NotEqual(0f, s.pipes[4].transform.rotation.eulerAngles.z);
 		Assert.NotEqual(0f, s.pipes[5].transform.Find("pillar top").rotation.eulerAngles.y);
