@@ -7,8 +7,8 @@ class Program {
 
 	static void Main(string[] args)
 	{
-		int mode = Array.IndexOf(args, "--mode");
-		Scene scene = Scene.build(mode >= 0 ? int.Parse(args[mode + 1]) : 1);
+		int at = Array.IndexOf(args, "--mode");
+		Scene scene = Scene.build(at >= 0 ? int.Parse(args[at + 1]) : 1);
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
 			string output = scene.run(line);

@@ -53,6 +53,13 @@ public abstract class Game : IDisposable {
 		s.bird.transform.position = new Vector3(x, y, 0f);
 	}
 
+	// The bird, held, is put on a pickup, which sees it within a few frames.
+	protected void take(Transform pickup)
+	{
+		s.bird.transform.position = pickup.position;
+		s.wait(0.05f);
+	}
+
 	protected void step()
 	{
 		Engine.Step(Scene.FRAME);

@@ -152,26 +152,22 @@ public class JobTests : Game {
 		play();
 		hold_bird(0f, 0f);
 		s.pipes[0].reset(new Vector3(5f, 0f, 0f));
-		s.bird.transform.position = s.pipes[0].pickup.transform.position;
-		s.wait(0.05f);
+		take(s.pipes[0].pickup.transform);
 		Assert.Contains("sound coin", printed);
 		Assert.NotNull(GameObject.Find("pick up fx(Clone)"));
 
 		s.pipes[3].reset(new Vector3(10f, 0f, 0f));
-		s.bird.transform.position = find<Transform>("diamond").position;
-		s.wait(0.05f);
+		take(find<Transform>("diamond"));
 
 		for (int i = 0; i < 49; i++) {
 			if (i == 4) {
-				s.bird.transform.position = find<Transform>("parakeet").position;
-				s.wait(0.05f);
+				take(find<Transform>("parakeet"));
 				Assert.True(s.pm._parakeetCollected);
 			}
 			Array.ForEach(s.pipes, p => p.isActive = false);
 			s.pm.factory();
 		}
-		s.bird.transform.position = find<Transform>("trophy").position;
-		s.wait(0.05f);
+		take(find<Transform>("trophy"));
 		Assert.True(s.pm._collectedTrophy);
 
 		s.bird.spiked();
@@ -235,8 +231,7 @@ public class JobTests : Game {
 		play();
 		hold_bird(0f, 0f);
 		s.pipes[0].reset(new Vector3(5f, 0f, 0f));
-		s.bird.transform.position = s.pipes[0].pickup.transform.position;
-		s.wait(0.05f);
+		take(s.pipes[0].pickup.transform);
 		s.pm.updateLastCheckpointReached();
 		s.pm.increment_diamond_count();
 		s.bird.spiked();

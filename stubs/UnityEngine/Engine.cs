@@ -76,6 +76,7 @@ namespace UnityEngine
 			Screen.width = 800;
 			Screen.height = 480;
 			Physics.clear();
+			// The same seed again, and PlayerPrefs read again from its file.
 			Random.seed = Random.seed;
 			PlayerPrefs.path = PlayerPrefs.path;
 			LeanTween.tweens.Clear();

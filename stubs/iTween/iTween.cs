@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInExpo, easeOutExpo }
+	public enum EaseType { linear }
 
 	public static Hashtable Hash(params object[] args)
 	{
