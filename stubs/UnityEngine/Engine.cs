@@ -44,7 +44,7 @@ namespace UnityEngine
 			Time.time = (float)_time;
 			foreach (Pending i in invokes.ToArray()) {
 				if (!invokes.Contains(i) || i.due > Time.time) continue;
-				if (i.rate > 0f) i.due += i.rate;
+				if (i.rate > 0f && i.behaviour) i.due += i.rate;
 				else invokes.Remove(i);
 				if (i.behaviour) call(i.behaviour, i.method);
 			}
