@@ -219,6 +219,10 @@ public class Scene {
 		make("poop", null, -4f, 5f).AddComponent<Poop>();
 		make("ground", null, 0f, -6f).AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
 		make("ceiling", null, 0f, 6f).AddComponent<BoxCollider>().size = new Vector3(400f, 1f, 400f);
+		if (mode == 0) {
+			// gravity pulls along -x there
+			make("ground x", null, -6f).AddComponent<BoxCollider>().size = new Vector3(1f, 400f, 400f);
+		}
 
 		// obstacle pieces
 		basicPipe spikedA = piece("spikes A");
@@ -276,6 +280,8 @@ public class Scene {
 		s.pm.parakeetPipe = one_off("parakeet piece", true).gameObject;
 		s.pm.trophyPipe = one_off("trophy piece", false).gameObject;
 		s.pm.gameOverScreen = game_over();
+		// The scene loads, its Awake and Start, before any input reaches it.
+		Engine.Step(0f);
 		return s;
 	}
 

@@ -23,13 +23,11 @@ public class JobTests : Game {
 	public void a_first_run_writes_the_defaults_and_a_later_run_restores_them()
 	{
 		start();
-		step();
 		Assert.Equal("yes", PlayerPrefs.GetString("New Install"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Game Difficulty"));
 		Assert.False(s.pm._parakeetCollected);
 
 		start(1, "New Install=yes;Game Difficulty=0.8;Parakeet Collected=1;show alert=1;alert text=NEW BIRD;Bird Type=1");
-		s.wait(0.1f);
 		Assert.Equal(0.8f, s.ui._diffScript.Value);
 		Assert.True(s.pm._parakeetCollected);
 		Assert.Equal(1, s.ui._currentBird);
@@ -114,7 +112,6 @@ public class JobTests : Game {
 	public void obstacles_move_lose_a_spike_arrive_and_spin()
 	{
 		start();
-		step();
 		PipeMover mover = s.pipes[0].GetComponent<PipeMover>();
 		mover.init();
 		float y = s.pipes[0].transform.position.y;
