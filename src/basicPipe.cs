@@ -134,6 +134,9 @@ public class basicPipe : MonoBehaviour {
 	{
 		isActive = false;
 		enabled = false;
+        for (int i = 0; i < _renders.Length; i++){
+			_renders[i].enabled = false; 
+		}
         
 	}
 	

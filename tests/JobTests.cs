@@ -92,10 +92,12 @@ public class JobTests : Game {
 	public void pieces_stream_from_the_right_edge_through_the_gate_and_are_parked()
 	{
 		start();
+		basicPipe bamboo = find<basicPipe>("bamboo 0");
+		Assert.False(bamboo._renders[0].enabled);
 		play();
+		Assert.True(bamboo._renders[0].enabled);
 		hold_bird(-100f, 0f);
 		basicPipe first = Array.Find(s.pipes, p => p.isActive);
-		basicPipe bamboo = find<basicPipe>("bamboo 0");
 		s.wait(1f);
 		Assert.InRange(first.transform.position.x, 15f - 4.575f * 1.1f, 15f - 4.575f * 0.95f);
 		s.wait(1f);
