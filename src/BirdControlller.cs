@@ -422,7 +422,7 @@ public class BirdControlller : MonoBehaviour {
 				anim.Stop ();
 				_pm.gameOver ();
 			if (birdHitFX != null) {
-				GameObject _newFX = CFX_SpawnSystem.GetNextObject (birdHitFX, true) as GameObject;
+				GameObject _newFX = CFX_SpawnSystem.GetNextObject (birdHitFX, true);
 				_vector3 = _transform.position;
 				_newFX.transform.position = _vector3;
 			}
@@ -485,7 +485,7 @@ public class BirdControlller : MonoBehaviour {
 			_pm.gameOver ();
 			
 			if (birdHitFX != null) {
-				GameObject _newFX = CFX_SpawnSystem.GetNextObject (birdHitFX, true) as GameObject;
+				GameObject _newFX = CFX_SpawnSystem.GetNextObject (birdHitFX, true);
 				// The FX is placed at z 15 here, whereas spiked uses the bird's own z.
 				_newFX.transform.position = new Vector3(_transform.position.x,_transform.position.y,15f);
 			}

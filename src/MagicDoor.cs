@@ -50,7 +50,7 @@ public class MagicDoor : MonoBehaviour {
     public void closeDoor()
     {
         _camScript.play_sound(doorClose);
-        LTDescr closeDoor = LeanTween.rotateLocal(_door.gameObject, new Vector3(0, 0, 0), 0.05f).setEase(LeanTweenType.easeInExpo);
+        LeanTween.rotateLocal(_door.gameObject, Vector3.zero, 0.05f).setEase(LeanTweenType.easeInExpo);
         Invoke("hideMe", 0.4f);
     }
 

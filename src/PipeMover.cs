@@ -127,7 +127,7 @@ public class PipeMover : MonoBehaviour
 			}
 		}
 		else{
-			// playingSound is never set true in the shown code, so this branch only matters if
+			// playingSound is never set true here, so this branch only matters if
 			// something else schedules sliceSound.
 			if (playingSound){
 				killSound();

@@ -104,8 +104,7 @@ public class StoneMan : MonoBehaviour {
 		// completes.
 		pos = Random.Range(-5.0f, -5.5f);
 		
-		LTDescr settings = LeanTween.moveLocalY (_pieces.gameObject, pos, 0.5f).setEase (LeanTweenType.easeInQuad);
-		settings.setOnComplete(play_landSound);
+		LeanTween.moveLocalY (_pieces.gameObject, pos, 0.5f).setEase (LeanTweenType.easeInQuad).setOnComplete(play_landSound);
 				
 		_pieces.Rotate(0.0f, 0.0f, Random.Range(-5, 5));			 		
 	}

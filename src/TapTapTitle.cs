@@ -132,8 +132,7 @@ public class TapTapTitle : MonoBehaviour {
 	{
 		// A show scheduled by Invoke would otherwise start again during the slide out.
 		CancelInvoke("show");
-		LTDescr settings = LeanTween.moveX(gameObject, -25.0f, 0.5f).setEase(LeanTweenType.easeOutExpo);
-		settings.setOnComplete (destroy);
+		LeanTween.moveX(gameObject, -25.0f, 0.5f).setEase(LeanTweenType.easeOutExpo).setOnComplete (destroy);
 		
 	}
 	

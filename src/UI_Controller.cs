@@ -265,11 +265,6 @@ public class UI_Controller : MonoBehaviour {
 		
 		// The choice is saved and applied to the bird only when it changed since options opened.
 		if (_currentBird != _lastKnownBirdSelect){
-			if (!isReplay) {
-				
-            }
-			
-			
 			_lastKnownBirdSelect = _currentBird;
 			BirdContainer.GetComponent<BirdControlller>().MYBIRDTYPE = _currentBird;
 			PlayerPrefs.SetInt("Bird Type", _lastKnownBirdSelect);
