@@ -5,7 +5,7 @@ public class BlackWallReplay : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Reading material makes a per-renderer copy, so only this wall turns opaque black.
-        GetComponent<Renderer>().material.SetColor("_Color", new Color(0f, 0f, 0f, 1f));
+        GetComponent<Renderer>().material.SetColor("_Color", Color.black);
 	}
 	
 	// Update is called once per frame

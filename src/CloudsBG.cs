@@ -71,6 +71,6 @@ public class CloudsBG : MonoBehaviour
 		_green = 1f;
 		_red = 1f;
 		_blue = 1f;
-		renderer.material.SetColor ("_echoRGBA", new Color (1f, 1f, 1f, 1f));
+		renderer.material.SetColor ("_echoRGBA", Color.white);
 	}
 }

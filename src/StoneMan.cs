@@ -77,9 +77,9 @@ public class StoneMan : MonoBehaviour {
 	private void reset(){
 		// Rotation must be cleared because every arrival adds random spin on top of the current
 		// rotation.
-		if (_pieces.rotation != Quaternion.Euler (0.0f, 0.0f, 0.0f))
+		if (_pieces.rotation != Quaternion.identity)
         {
-            _pieces.rotation = Quaternion.Euler (0.0f, 0.0f, 0.0f);
+            _pieces.rotation = Quaternion.identity;
         }
 		
 		_head.localPosition = headHomePos;

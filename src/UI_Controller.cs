@@ -249,7 +249,7 @@ public class UI_Controller : MonoBehaviour {
 			break;
 			
 		case 1:
-			_magicDoor.GetComponent<MagicDoor>().spawn(new Vector3(0.0f, 0.0f, 20.0f), Quaternion.Euler (0,0,0));
+			_magicDoor.GetComponent<MagicDoor>().spawn(new Vector3(0.0f, 0.0f, 20.0f), Quaternion.identity);
 			_pm.spawnForeGround();
 			break;
 		
